@@ -1,0 +1,6 @@
+using Microsoft.Maui.Controls;
+namespace TalleRex.Views;
+
+public partial class FrittoPage : ContentPage
+{
+}
