@@ -17,11 +17,12 @@ namespace TalleRex
         public static QrCodeViewModel qrCodeViewModel = new QrCodeViewModel();
         public static SplashScreenViewModel? _splascreenVM =  null;
         public static ScegliSedeViewModel _scegliSedeViewModel = new ScegliSedeViewModel();
-        public static string sitoImmagini= "https://www.burger-app.example/app_data/immaginiZENDAREN/";
-        public static string sedipath = "https://www.burger-app.example/app_data/listasedi.json";
-        public static string folderMenu = "https://www.burger-app.example/app_data/";
+        public static string appData = Environment.GetEnvironmentVariable("TALLEREX_APP_DATA") ?? "https://www.burger-app.example/app_data/";
+        public static string sitoImmagini= appData + "immaginiZENDAREN/";
+        public static string sedipath = appData + "listasedi.json";
+        public static string folderMenu = appData;
         public static int sedeScelta = -1;
-        public static string Menupath = "https://www.burger-app.example/app_data/menugino.xml";
+        public static string Menupath = appData + "menugino.xml";
         public static OggettoMenu oggettoMenu;
         public static AppShell? _appShell;
         public static int HEIGHT_DISPLAY = 0;

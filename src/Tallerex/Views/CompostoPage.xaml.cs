@@ -10,7 +10,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
 using System.Net.Http;
-using TalleRex.Services;
 
 namespace TalleRex.Views;
 

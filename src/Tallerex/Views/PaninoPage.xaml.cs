@@ -4,7 +4,6 @@ using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
 using Microsoft.Maui.Layouts;
 using TalleRex.Models;
 using TalleRex.ViewModels;
-using TalleRex.Services;
 
 namespace TalleRex.Views;
 
