@@ -178,7 +178,7 @@ namespace Microsoft.Maui.Controls
             var tab = CurrentTabBar!.CurrentItem!;
             var parts = state.Split('?', 2);
             Page? pushed = null;
-            foreach (var segment in parts[0].Split('/', '\\', StringSplitOptions.RemoveEmptyEntries))
+            foreach (var segment in parts[0].Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 if (segment == "..")
                 {

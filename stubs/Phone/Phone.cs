@@ -82,7 +82,7 @@ namespace TalleRex.Phone
                 case null:
                 case VisualElement { IsVisible: false }:
                     return;
-                case Label label when label.Text != null:
+                case Label label when !string.IsNullOrEmpty(label.Text):
                     text.AppendLine($"{indent}{label.Text}");
                     return;
                 case Button button:
