@@ -188,8 +188,7 @@ public class CompostoViewModel : BaseViewModel
             //selezione di un elemento visibile
             if (_listaCarne.Where(x => x.isVisible).Any())
             {
-                _listaCarne.Where(x => x.isVisible).First().isSelected = true;
-                _listaCarne.Where(x => x.isVisible).First().ImageUrl = _checkedRadioButton;
+                SettaCarneOn(_listaCarne.Where(x => x.isVisible).First().Id);
             }
 
 

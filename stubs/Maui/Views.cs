@@ -254,11 +254,6 @@ namespace Microsoft.Maui.Controls
         internal void SendClicked() => Clicked?.Invoke(this, EventArgs.Empty);
     }
 
-    public class Switch : View
-    {
-        public bool IsToggled { get; set; }
-    }
-
     public class Image : View
     {
         public static readonly BindableProperty SourceProperty = BindableProperty.Of<Image>(nameof(Source));

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
+using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 
 namespace Microsoft.Maui.Controls
@@ -67,6 +68,10 @@ namespace Microsoft.Maui.Controls
                 var columns = new ColumnDefinitionCollection();
                 columns.AddRange(text.Split(',').Select(p => new ColumnDefinition { Width = GridLengths.Parse(p) }));
                 return columns;
+            }
+            if (type == typeof(Color))
+            {
+                return Color.Parse(text);
             }
             if (type == typeof(GridLength))
             {
@@ -149,6 +154,7 @@ namespace Microsoft.Maui.Controls.Xaml
                 ? "Microsoft.Maui.Controls." + name.LocalName
                 : ns.Substring(ns.IndexOf(':') + 1).Split(';')[0] + "." + name.LocalName;
             return _assembly.GetType(fullName) ?? typeof(Element).Assembly.GetType(fullName)
+                ?? (ns == MauiNs ? typeof(Color).Assembly.GetType("Microsoft.Maui.Graphics." + name.LocalName) : null)
                 ?? throw new XamlParseException($"Type {name.LocalName} not found in xmlns {ns} ({_path})");
         }
 
@@ -167,6 +173,10 @@ namespace Microsoft.Maui.Controls.Xaml
                 var content = element.Elements().Single();
                 var snapshot = ancestors.ToList();
                 return new DataTemplate(() => Create(content, snapshot, inTemplate: true));
+            }
+            if (!element.HasElements && element.Value.Trim().Length > 0)
+            {
+                return ValueConverter.Convert(element.Value.Trim(), type)!;
             }
             var instance = Activator.CreateInstance(type)!;
             Fill(instance, element, ancestors, inTemplate);
