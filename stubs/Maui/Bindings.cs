@@ -10,16 +10,12 @@ namespace Microsoft.Maui.Controls
     /// <summary>Names a CLR property that a binding made in code writes.</summary>
     public sealed class BindableProperty
     {
-        internal BindableProperty(string propertyName, Type declaringType)
+        internal BindableProperty(string propertyName)
         {
             PropertyName = propertyName;
-            DeclaringType = declaringType;
         }
 
         public string PropertyName { get; }
-        internal Type DeclaringType { get; }
-
-        internal static BindableProperty Of<T>(string propertyName) => new BindableProperty(propertyName, typeof(T));
     }
 
     public abstract class BindingBase

@@ -15,21 +15,20 @@ namespace Microsoft.Maui.Hosting
     public sealed class MauiAppBuilder
     {
         internal Type? ApplicationType { get; set; }
+        /// <summary>The fonts by alias: they only style, so nothing reads them.</summary>
         internal Dictionary<string, string> Fonts { get; } = new();
 
-        public MauiApp Build() => new MauiApp(ApplicationType ?? throw new InvalidOperationException("UseMauiApp<TApp>() was not called"), Fonts);
+        public MauiApp Build() => new MauiApp(ApplicationType ?? throw new InvalidOperationException("UseMauiApp<TApp>() was not called"));
     }
 
     public sealed class MauiApp
     {
-        internal MauiApp(Type applicationType, Dictionary<string, string> fonts)
+        internal MauiApp(Type applicationType)
         {
             ApplicationType = applicationType;
-            Fonts = fonts;
         }
 
         internal Type ApplicationType { get; }
-        internal IReadOnlyDictionary<string, string> Fonts { get; }
 
         public static MauiAppBuilder CreateBuilder() => new();
     }
@@ -119,8 +118,6 @@ namespace Microsoft.Maui.Dispatching
         int _outstanding;
 
         public override void Post(SendOrPostCallback d, object? state) => _queue.Add((d, state));
-
-        public override void Send(SendOrPostCallback d, object? state) => d(state);
 
         public override SynchronizationContext CreateCopy() => this;
 

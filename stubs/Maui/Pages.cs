@@ -82,7 +82,6 @@ namespace Microsoft.Maui.Controls
 
         public DataTemplate? ContentTemplate { get; set; }
         public ImageSource? Icon { get; set; }
-        public string? Title { get; set; }
 
         internal IReadOnlyList<Page> Stack
         {

@@ -107,7 +107,7 @@ namespace Microsoft.Maui.Controls
 
     public class VisualElement : Element
     {
-        public static readonly BindableProperty IsVisibleProperty = BindableProperty.Of<VisualElement>(nameof(IsVisible));
+        public static readonly BindableProperty IsVisibleProperty = new BindableProperty(nameof(IsVisible));
 
         public bool IsVisible { get; set; } = true;
         public Color? BackgroundColor { get; set; }
@@ -237,7 +237,7 @@ namespace Microsoft.Maui.Controls
 
     public class Label : View
     {
-        public static readonly BindableProperty TextProperty = BindableProperty.Of<Label>(nameof(Text));
+        public static readonly BindableProperty TextProperty = new BindableProperty(nameof(Text));
 
         public string? Text { get; set; }
         public double FontSize { get; set; }
@@ -256,7 +256,7 @@ namespace Microsoft.Maui.Controls
 
     public class Image : View
     {
-        public static readonly BindableProperty SourceProperty = BindableProperty.Of<Image>(nameof(Source));
+        public static readonly BindableProperty SourceProperty = new BindableProperty(nameof(Source));
         ImageSource? _source;
 
         public ImageSource? Source
@@ -313,7 +313,7 @@ namespace Microsoft.Maui.Controls
 
     public sealed class TapGestureRecognizer : GestureRecognizer
     {
-        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Of<TapGestureRecognizer>(nameof(CommandParameter));
+        public static readonly BindableProperty CommandParameterProperty = new BindableProperty(nameof(CommandParameter));
 
         public object? CommandParameter { get; set; }
         public int NumberOfTapsRequired { get; set; } = 1;

@@ -47,7 +47,11 @@ namespace TalleRex.Tests
             server.ErrorDataReceived += (_, _) => { };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
-            AppDomain.CurrentDomain.ProcessExit += (_, _) => server.Kill();
+            AppDomain.CurrentDomain.ProcessExit += (_, _) =>
+            {
+                server.Kill();
+                Directory.Delete(Root, true);
+            };
             for (int i = 0; i < 100; i++)
             {
                 try
