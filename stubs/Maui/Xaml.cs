@@ -226,7 +226,7 @@ namespace Microsoft.Maui.Controls.Xaml
                     }
                     else
                     {
-                        SetAttached(target, child.Name.Namespace + owner, member, values.Single(), ancestors);
+                        SetAttached(target, child.Name.Namespace + owner, member, values.Single());
                     }
                     continue;
                 }
@@ -251,17 +251,10 @@ namespace Microsoft.Maui.Controls.Xaml
                 property.SetValue(target, values[0]);
                 return;
             }
-            var list = property.GetValue(target);
+            var list = (IList)property.GetValue(target)!;
             foreach (var value in values)
             {
-                if (list is IList l)
-                {
-                    l.Add(value);
-                }
-                else
-                {
-                    ((dynamic)list!).Add((dynamic)value);
-                }
+                list.Add(value);
             }
         }
 
@@ -272,7 +265,7 @@ namespace Microsoft.Maui.Controls.Xaml
             if (dot > 0)
             {
                 var owner = element.GetDefaultNamespace() + name.Substring(0, dot);
-                SetAttached(target, owner, name.Substring(dot + 1), Evaluate(element, text, ancestors), ancestors);
+                SetAttached(target, owner, name.Substring(dot + 1), Evaluate(element, text, ancestors));
                 return;
             }
             var eventInfo = type.GetEvent(name);
@@ -315,9 +308,9 @@ namespace Microsoft.Maui.Controls.Xaml
         }
 
         /// <summary>Owner.Member: a static SetMember on the owner where it has one; else only styling.</summary>
-        void SetAttached(object target, XName owner, string member, object? value, List<object> ancestors)
+        void SetAttached(object target, XName owner, string member, object? value)
         {
-            var ownerType = owner.NamespaceName == MauiNs || owner.NamespaceName == "" ? typeof(Element).Assembly.GetType("Microsoft.Maui.Controls." + owner.LocalName) : ResolveType(owner);
+            var ownerType = owner.NamespaceName == MauiNs ? typeof(Element).Assembly.GetType("Microsoft.Maui.Controls." + owner.LocalName) : ResolveType(owner);
             var setter = ownerType?.GetMethod("Set" + member, BindingFlags.Public | BindingFlags.Static);
             var bindable = (BindableObject)target;
             Action<object?> set = setter == null
