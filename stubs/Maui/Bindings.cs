@@ -306,15 +306,16 @@ namespace Microsoft.Maui.Controls
         }
     }
 
-    /// <summary>Follows an items source: remakes the item views from the template on every change.</summary>
+    /// <summary>Follows an items source and its template: remakes the item views on every change.</summary>
     sealed class ItemsFollower
     {
-        readonly Action _rebuild;
+        readonly Action<List<View>> _replace;
         IEnumerable? _source;
+        DataTemplate? _template;
 
-        public ItemsFollower(Action rebuild)
+        public ItemsFollower(Action<List<View>> replace)
         {
-            _rebuild = rebuild;
+            _replace = replace;
         }
 
         public IEnumerable? Source
@@ -335,24 +336,35 @@ namespace Microsoft.Maui.Controls
                 {
                     newSource.CollectionChanged += OnChanged;
                 }
-                _rebuild();
+                Rebuild();
             }
         }
 
-        void OnChanged(object? sender, NotifyCollectionChangedEventArgs e) => _rebuild();
-
-        public IEnumerable<View> MakeViews(DataTemplate? template)
+        public DataTemplate? Template
         {
-            if (_source == null || template == null)
+            get => _template;
+            set
             {
-                yield break;
+                _template = value;
+                Rebuild();
             }
-            foreach (var item in _source.Cast<object>().ToList())
+        }
+
+        void OnChanged(object? sender, NotifyCollectionChangedEventArgs e) => Rebuild();
+
+        void Rebuild()
+        {
+            var views = new List<View>();
+            if (_source != null && _template != null)
             {
-                var view = (View)template.CreateContent();
-                view.BindingContext = item;
-                yield return view;
+                foreach (var item in _source.Cast<object>().ToList())
+                {
+                    var view = (View)_template.CreateContent();
+                    view.BindingContext = item;
+                    views.Add(view);
+                }
             }
+            _replace(views);
         }
     }
 }

@@ -131,43 +131,22 @@ namespace Microsoft.Maui.Controls
     [ContentProperty(nameof(Children))]
     public class Layout : View
     {
-        readonly ItemsFollower _items;
-        DataTemplate? _itemTemplate;
-
         public Layout()
         {
             Children = new ElementCollection<View>(this);
-            _items = new ItemsFollower(RebuildItems);
+            Items = new ItemsFollower(views =>
+            {
+                Children.Clear();
+                views.ForEach(Children.Add);
+            });
         }
 
         public IList<View> Children { get; }
 
+        /// <summary>BindableLayout's items source and template: the children are made from them.</summary>
+        internal ItemsFollower Items { get; }
+
         internal override IEnumerable<Element> LogicalChildren => base.LogicalChildren.Concat(Children);
-
-        internal IEnumerable? ItemsSource
-        {
-            get => _items.Source;
-            set => _items.Source = value;
-        }
-
-        internal DataTemplate? ItemTemplate
-        {
-            get => _itemTemplate;
-            set
-            {
-                _itemTemplate = value;
-                RebuildItems();
-            }
-        }
-
-        void RebuildItems()
-        {
-            Children.Clear();
-            foreach (var view in _items.MakeViews(_itemTemplate))
-            {
-                Children.Add(view);
-            }
-        }
     }
 
     public class StackLayout : Layout
@@ -204,8 +183,8 @@ namespace Microsoft.Maui.Controls
     /// <summary>BindableLayout's attached properties: a layout's children made from a template, one per item.</summary>
     public static class BindableLayout
     {
-        public static void SetItemsSource(BindableObject layout, IEnumerable? itemsSource) => ((Layout)layout).ItemsSource = itemsSource;
-        public static void SetItemTemplate(BindableObject layout, DataTemplate? template) => ((Layout)layout).ItemTemplate = template;
+        public static void SetItemsSource(BindableObject layout, IEnumerable? itemsSource) => ((Layout)layout).Items.Source = itemsSource;
+        public static void SetItemTemplate(BindableObject layout, DataTemplate? template) => ((Layout)layout).Items.Template = template;
     }
 
     [ContentProperty(nameof(Content))]
@@ -355,13 +334,17 @@ namespace Microsoft.Maui.Controls
     public class CollectionView : View
     {
         readonly ItemsFollower _items;
-        readonly List<View> _itemViews = new();
-        DataTemplate? _itemTemplate;
+        List<View> _itemViews = new();
         object? _selectedItem;
 
         public CollectionView()
         {
-            _items = new ItemsFollower(RebuildItems);
+            _items = new ItemsFollower(views =>
+            {
+                _itemViews.ForEach(v => v.Parent = null);
+                _itemViews = views;
+                views.ForEach(v => v.Parent = this);
+            });
         }
 
         public IEnumerable? ItemsSource
@@ -372,12 +355,8 @@ namespace Microsoft.Maui.Controls
 
         public DataTemplate? ItemTemplate
         {
-            get => _itemTemplate;
-            set
-            {
-                _itemTemplate = value;
-                RebuildItems();
-            }
+            get => _items.Template;
+            set => _items.Template = value;
         }
 
         public SelectionMode SelectionMode { get; set; }
@@ -403,20 +382,6 @@ namespace Microsoft.Maui.Controls
         internal IReadOnlyList<View> ItemViews => _itemViews;
 
         internal override IEnumerable<Element> LogicalChildren => base.LogicalChildren.Concat(_itemViews);
-
-        void RebuildItems()
-        {
-            foreach (var view in _itemViews)
-            {
-                view.Parent = null;
-            }
-            _itemViews.Clear();
-            foreach (var view in _items.MakeViews(_itemTemplate))
-            {
-                _itemViews.Add(view);
-                view.Parent = this;
-            }
-        }
     }
 
     public class DataTemplate

@@ -34,6 +34,13 @@ namespace TalleRex.Tests
             Assert.Equal(0, await new ScegliSede().DownloadMenuFile(Globali.appData + $"menugino{sede}.xml"));
         }
 
+        /// <summary>The one button on the screen now whose text starts so, as the screen describes it.</summary>
+        public static string Bottone(this Phone.Phone telefono, string inizio)
+        {
+            telefono.Screen();
+            return telefono.Tappables.Single(t => t.StartsWith("button \"" + inizio));
+        }
+
         /// <summary>Taps the one thing on the screen whose description holds that text.</summary>
         public static void Tocca(this Phone.Phone telefono, string cosa) => telefono.Tap((what, _) => what.Contains(cosa));
 

@@ -17,24 +17,18 @@ namespace TalleRex.Tests
 
         static void Tocca(Phone.Phone telefono, string nome) => telefono.Tocca<CompostoSubItem>("image pulsante_menu", x => x.nome == nome);
 
-        static string Aggiungi(Phone.Phone telefono)
-        {
-            telefono.Screen();
-            return telefono.Tappables.Single(t => t.StartsWith("button \"AGGIUNGI"));
-        }
-
         [Fact]
         public void CarneDueFormaggiEUnaSalsa_UnPaninoESalsaARigaASe()
         {
             var telefono = Componi("panino_classico_home");
-            Assert.Equal("button \"AGGIUNGI PER € 6.00\"", Aggiungi(telefono));
+            Assert.Equal("button \"AGGIUNGI PER € 6.00\"", telefono.Bottone("AGGIUNGI"));
             Tocca(telefono, "Pollo");
-            Assert.Equal("button \"AGGIUNGI PER € 5.50\"", Aggiungi(telefono));
+            Assert.Equal("button \"AGGIUNGI PER € 5.50\"", telefono.Bottone("AGGIUNGI"));
             Tocca(telefono, "Cheddar");
             Tocca(telefono, "Provola");
-            Assert.Equal("button \"AGGIUNGI PER € 6.70\"", Aggiungi(telefono));
+            Assert.Equal("button \"AGGIUNGI PER € 6.70\"", telefono.Bottone("AGGIUNGI"));
             Tocca(telefono, "Ketchup");
-            Assert.Equal("button \"AGGIUNGI PER € 7.20\"", Aggiungi(telefono));
+            Assert.Equal("button \"AGGIUNGI PER € 7.20\"", telefono.Bottone("AGGIUNGI"));
 
             telefono.Tocca("AGGIUNGI");
 
@@ -52,7 +46,7 @@ namespace TalleRex.Tests
 
             var schermo = telefono.Screen();
             Assert.DoesNotContain("Manzo", schermo);
-            Assert.Equal("button \"AGGIUNGI PER € 7.00\"", Aggiungi(telefono));
+            Assert.Equal("button \"AGGIUNGI PER € 7.00\"", telefono.Bottone("AGGIUNGI"));
             telefono.Tocca("AGGIUNGI");
 
             var panino = Assert.Single(Globali.ordineViewModel.ordine);

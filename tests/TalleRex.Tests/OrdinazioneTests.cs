@@ -7,12 +7,6 @@ namespace TalleRex.Tests
 {
     public class OrdinazioneTests
     {
-        static string Bottone(Phone.Phone telefono, string inizio)
-        {
-            telefono.Screen();
-            return telefono.Tappables.Single(t => t.StartsWith("button \"" + inizio));
-        }
-
         [Fact]
         public void MenuHome_OgniCategoriaApreLaSuaPagina()
         {
@@ -51,7 +45,7 @@ namespace TalleRex.Tests
             Assert.Contains("€ 10.00", schermo);
             telefono.Tocca<GenericItem>("pulsante_menu_piu", x => x.Nome == "Classic Burger");
             telefono.Tocca<GenericItem>("pulsante_menu_piu", x => x.Nome == "Smoky Chicken");
-            Assert.Equal("button \"Aggiungi Per € 20.50\"", Bottone(telefono, "Aggiungi"));
+            Assert.Equal("button \"Aggiungi Per € 20.50\"", telefono.Bottone("Aggiungi"));
             telefono.Tocca("Aggiungi");
 
             Assert.IsType<MenuPage>(telefono.Shown);
@@ -92,7 +86,7 @@ namespace TalleRex.Tests
             telefono.Tocca<GenericItem>("pulsante_menu_piu", x => x.Nome == nome);
             Assert.Contains("2X", telefono.Screen());
             telefono.Tocca<GenericItem>("pulsante_menu_meno", x => x.Nome == nome);
-            Assert.Equal($"button \"Aggiungi Per € {prezzo:0.00}\"", Bottone(telefono, "Aggiungi"));
+            Assert.Equal($"button \"Aggiungi Per € {prezzo:0.00}\"", telefono.Bottone("Aggiungi"));
             telefono.Tocca("Aggiungi");
             Assert.IsType<MenuPage>(telefono.Shown);
 
@@ -125,13 +119,13 @@ namespace TalleRex.Tests
             var telefono = Ordina();
 
             Assert.IsType<OrdinePage>(telefono.Shown);
-            Assert.Equal("button \"Totale € 9.50\"", Bottone(telefono, "Totale"));
+            Assert.Equal("button \"Totale € 9.50\"", telefono.Bottone("Totale"));
             telefono.Tocca<ElementoOrdine>("pulsante_menu_piu", x => x.Nome == "Patatine");
             telefono.Tocca<ElementoOrdine>("pulsante_menu_meno", x => x.Nome == "Birra artigianale");
             var schermo = telefono.Screen();
             Assert.DoesNotContain("Birra artigianale", schermo);
             Assert.Contains("2X", schermo);
-            Assert.Equal("button \"Totale € 8.50\"", Bottone(telefono, "Totale"));
+            Assert.Equal("button \"Totale € 8.50\"", telefono.Bottone("Totale"));
 
             telefono.Tocca("AZZERA");
 
