@@ -204,7 +204,7 @@ namespace TalleRex.ViewModels
                             MenuElem componente = Globali.oggettoMenu.listaOpzione.FirstOrDefault(x => x.nome == "G.FREE");
                             _componenti = new ElementoOrdine
                             {
-                                guid = new Guid(),
+                                guid = Guid.NewGuid(),
                                Categoria= componente.categoria,
                                 Nome = componente.nome,
                                 Prezzo = componente.prezzo,

@@ -95,7 +95,7 @@ namespace TalleRex.ViewModels
         }
         public int LarghezzaHeader
         {
-            get { return -_larghezzaHeader; }
+            get { return _larghezzaHeader; }
             set { SetProperty(ref _larghezzaHeader, value); }
 
         }

@@ -24,7 +24,7 @@ namespace TalleRex.Tests
             var telefono = Phone.Phone.Start(typeof(MauiProgram).Assembly);
 
             Assert.IsType<SplashScreen>(telefono.Shown);
-            Assert.Contains("Download menu in corso...", telefono.Screen());
+            Assert.Contains("Download sedi non riuscito", telefono.Screen());
         }
 
         [Theory]

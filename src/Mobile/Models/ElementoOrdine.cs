@@ -63,7 +63,7 @@ namespace TalleRex.Models
             Quantita = 1;
             Prezzo = ce.Prezzo;
             Id = ce.Id;
-            guid = new Guid();
+            guid = Guid.NewGuid();
             isGf = ce.IsGf;
             Descrizione = "Panino: ";
             ElementoOrdine tmp = new ElementoOrdine();
@@ -130,7 +130,7 @@ namespace TalleRex.Models
             Quantita = 1;
             Link = Globali.sitoImmagini+"composto.png";
             Prezzo = ce.Prezzo;
-            guid = new Guid();
+            guid = Guid.NewGuid();
             isGf = ce.IsGF;
             Descrizione= "";
             if(ce.IsGF)
@@ -208,7 +208,7 @@ namespace TalleRex.Models
             Link = gi.Link;
             Prezzo = gi.Prezzo;
             Id = gi.Id;
-            guid = new Guid();
+            guid = Guid.NewGuid();
         }
         public void AddComposto(CompostoItem ce)
         {

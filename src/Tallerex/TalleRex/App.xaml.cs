@@ -38,6 +38,10 @@ public partial class App : Application
             Globali._splascreenVM.Msg = "Download sedi completato al 100%";
             MainPage = new ScegliSede();
         }
+        if(dowloadSedi == 1)
+        {
+            Globali._splascreenVM.Msg = "Download sedi non riuscito";
+        }
         if(dowloadSedi == 2)
         {
             Globali._splascreenVM.Msg = "Devi aggiornare l'app";
