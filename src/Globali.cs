@@ -58,9 +58,9 @@ namespace TalleRex
                 ordineViewModel.ordine.Add(ord);
                 if (ord.Categoria=="Composto")
                 {
-                    var ove = ord.Componenti.Where(x=>x.Categoria=="SALSA");
-                    foreach (var sv in ove) { 
-                        ordineViewModel.ordine.Add(sv);
+                    var salse = ord.Componenti.Where(x=>x.Categoria=="SALSA");
+                    foreach (var salsa in salse) { 
+                        ordineViewModel.ordine.Add(salsa);
                     }
                     ord.Componenti.RemoveAll(x => x.Categoria == "SALSA");
                     
@@ -70,10 +70,10 @@ namespace TalleRex
                 if(ord.Categoria == "Composto")
                 {
                     ordineViewModel.ordine.Add(ord);
-                    var ove = ord.Componenti.Where(x => x.Categoria == "SALSA");
-                    foreach (var sv in ove)
+                    var salse = ord.Componenti.Where(x => x.Categoria == "SALSA");
+                    foreach (var salsa in salse)
                     {
-                        ordineViewModel.ordine.Add(sv);
+                        ordineViewModel.ordine.Add(salsa);
                     }
                     ord.Componenti.RemoveAll(x => x.Categoria == "SALSA");
 
@@ -109,31 +109,31 @@ namespace TalleRex
             return imgUserImage;
         }
         public static string OrdineToQrString() {
-            string ixg= "NO";
+            string stringaQr= "NO";
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.COMPOSTO))
             {
                 var carneInComposto = o.Componenti.First(x=>x.Tipo==tipoItem.CARNE);
                 
-                ixg += "XC_"+o.Id+"_"+ carneInComposto.Id+"_"+ o.Quantita+"_";
+                stringaQr += "XC_"+o.Id+"_"+ carneInComposto.Id+"_"+ o.Quantita+"_";
                 foreach (var c in o.Componenti)
                 {
                     switch (c.Tipo)
                     {
                        
                         case tipoItem.CONTORNO:
-                            ixg += "C_"+c.Id+"_";
+                            stringaQr += "C_"+c.Id+"_";
                             break;
                         case tipoItem.FORMAGGIO:
-                            ixg += "F_" + c.Id + "_";
+                            stringaQr += "F_" + c.Id + "_";
                             break;
                         case tipoItem.AGGIUNTA:
-                            ixg += "A_" + c.Id + "_";
+                            stringaQr += "A_" + c.Id + "_";
                             break;
                         case tipoItem.SALSA:
-                            ixg += "S_" + c.Id + "_";
+                            stringaQr += "S_" + c.Id + "_";
                             break;
                         case tipoItem.OPZIONE:
-                            ixg += "O_" + c.Id + "_";
+                            stringaQr += "O_" + c.Id + "_";
                             break;
                         case tipoItem.FRITTO:
                             break;
@@ -144,70 +144,70 @@ namespace TalleRex
                     }
 
                 }
-                ixg += "CX";
+                stringaQr += "CX";
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.IMMORTALE))
             {
 
-                ixg += "XP_" + o.Id + "_" + o.Quantita + "_";
+                stringaQr += "XP_" + o.Id + "_" + o.Quantita + "_";
                 foreach (var c in o.Componenti)
                 {
                     
-                            ixg += "O_" + c.Id + "_";
+                            stringaQr += "O_" + c.Id + "_";
                             
                         
                   
 
                 }
-                ixg += "PX";
+                stringaQr += "PX";
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.BIBITA))
             {
 
-                ixg += "XB_" + o.Id + "_"+o.Quantita +"_BX" ;
+                stringaQr += "XB_" + o.Id + "_"+o.Quantita +"_BX" ;
                 
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.FRITTO))
             {
 
-                ixg += "XF_" + o.Id + "_" + o.Quantita + "_FX";
+                stringaQr += "XF_" + o.Id + "_" + o.Quantita + "_FX";
 
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.SALSA))
             {
 
-                ixg += "XS_" + o.Id + "_" + o.Quantita + "_SX";
+                stringaQr += "XS_" + o.Id + "_" + o.Quantita + "_SX";
 
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.SALAD))
             {
 
-                ixg += "XI_" + o.Id + "_" + o.Quantita + "_IX";
+                stringaQr += "XI_" + o.Id + "_" + o.Quantita + "_IX";
 
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.KIDS))
             {
 
-                ixg += "XK_" + o.Id + "_" + o.Quantita + "_KX";
+                stringaQr += "XK_" + o.Id + "_" + o.Quantita + "_KX";
 
 
             }
             foreach (var o in ordineViewModel.ordine.Where(x => x.Tipo == tipoItem.DOLCE))
             {
 
-                ixg += "XD_" + o.Id + "_" + o.Quantita + "_DX";
+                stringaQr += "XD_" + o.Id + "_" + o.Quantita + "_DX";
 
 
             }
-            if(ixg!="NO")
-                ixg = "ST" + Globali.sedeScelta + "__" + ixg.Replace("NO", "")+"__END";
-            return ixg;
+            if(stringaQr!="NO")
+                stringaQr = "ST" + Globali.sedeScelta + "__" + stringaQr.Replace("NO", "")+"__END";
+            return stringaQr;
         }
     }
 }

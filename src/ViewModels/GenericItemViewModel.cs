@@ -145,45 +145,45 @@ namespace TalleRex.ViewModels
             switch (_categoria)
             {
                 case "IMMORTALE":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isKids == false && x.isSalad == false).ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isKids == false && x.isSalad == false).ToList())
                     {
-                        immortaleItems.Add(new GenericItem(autoItem) );   
+                        immortaleItems.Add(new GenericItem(elem) );   
                     }
                     break;
                 case "BIBITA":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaBibita.Where(x => x.nome != "").ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaBibita.Where(x => x.nome != "").ToList())
                     {
-                        bibitaItems.Add(new GenericItem(autoItem));
+                        bibitaItems.Add(new GenericItem(elem));
                     }
                     break;
                 case "FRITTO":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaFritto.Where(x => x.nome != "").ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaFritto.Where(x => x.nome != "").ToList())
                     {
-                        frittoItems.Add(new GenericItem(autoItem) );
+                        frittoItems.Add(new GenericItem(elem) );
                     }
                     break;
                 case "DOLCE":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaDolce.Where(x => x.nome != "").ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaDolce.Where(x => x.nome != "").ToList())
                     {
-                        dolceItems.Add(new GenericItem(autoItem));
+                        dolceItems.Add(new GenericItem(elem));
                     }
                     break;
                 case "SALSA":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaSalsa.Where(x => x.nome != "").ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaSalsa.Where(x => x.nome != "").ToList())
                     {
-                        salsaItems.Add(new GenericItem(autoItem));
+                        salsaItems.Add(new GenericItem(elem));
                     }
                     break;
                 case "SALAD":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isSalad == true).ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isSalad == true).ToList())
                     {
-                        insalataItems.Add(new GenericItem(autoItem) );
+                        insalataItems.Add(new GenericItem(elem) );
                     }
                     break;
                 case "KIDS":
-                    foreach (MenuElem autoItem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isKids == true).ToList())
+                    foreach (MenuElem elem in Globali.oggettoMenu.listaSpeciali.Where(x => x.nome != "" && x.isKids == true).ToList())
                     {
-                        kidsItems.Add(new GenericItem(autoItem) );
+                        kidsItems.Add(new GenericItem(elem) );
                     }
                     break;
             }
@@ -198,11 +198,11 @@ namespace TalleRex.ViewModels
                         //SE DEVONO ESSERE GF
                         //devo andarmi a prendere l'opzione GF e metterla nella lista dei componenti!
                         // è nel menù oggettoMenu.listaOpzione
-                        ElementoOrdine? _componenti = null;
+                        ElementoOrdine? componenteGf = null;
                         if (IsGF)
                         {
                             MenuElem componente = Globali.oggettoMenu.listaOpzione.FirstOrDefault(x => x.nome == "G.FREE");
-                            _componenti = new ElementoOrdine
+                            componenteGf = new ElementoOrdine
                             {
                                 guid = Guid.NewGuid(),
                                Categoria= componente.categoria,
@@ -214,10 +214,10 @@ namespace TalleRex.ViewModels
 
 
                         ElementoOrdine el =new ElementoOrdine(item);
-                        if(_componenti!=null)
+                        if(componenteGf!=null)
                         {
-                            el.Nome = _componenti.Nome +" "+ el.Nome;   
-                            el.Componenti.Add(_componenti);
+                            el.Nome = componenteGf.Nome +" "+ el.Nome;   
+                            el.Componenti.Add(componenteGf);
                         }
                         el.isGf = IsGF;
                         el.Tipo = tipoItem.IMMORTALE;

@@ -8,8 +8,8 @@ namespace TalleRex.ViewModels
     {
         public int WebSiteResult
         {
-            get => _webSiteResul;
-            set => SetProperty(ref _webSiteResul, value);
+            get => _webSiteResult;
+            set => SetProperty(ref _webSiteResult, value);
         }
         public string Msg
         {
@@ -17,7 +17,7 @@ namespace TalleRex.ViewModels
             set => SetProperty(ref _msg, value);
         }
         String _msg= "Download menu in corso...";
-        private int _webSiteResul = 3;
+        private int _webSiteResult = 3;
         public SplashScreenViewModel() { }
 
     }

@@ -52,28 +52,28 @@ public partial class CompostoPage : ContentPage
 
     private void OnCarneTapped(object sender, EventArgs e)
     {
-        int medal = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
-        _viewModel.SettaCarneOn(medal);
+        int id = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
+        _viewModel.SettaCarneOn(id);
     }
     private void OnFormaggiTapped(object sender, EventArgs e)
     {
-        int medal = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
-        _viewModel.SettaFormaggiOn(medal);
+        int id = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
+        _viewModel.SettaFormaggiOn(id);
     }
     private void OnContorniTapped(object sender, EventArgs e)
     {
-        int medal = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
-        _viewModel.SettaContorniOn(medal);
+        int id = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
+        _viewModel.SettaContorniOn(id);
     }
     private void OnAggiunteTapped(object sender, EventArgs e)
     {
-        int medal = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
-        _viewModel.SettaAggiunteOn(medal);
+        int id = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
+        _viewModel.SettaAggiunteOn(id);
     }
     private void OnSalseTapped(object sender, EventArgs e)
     {
-        int medal = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
-        _viewModel.SettaSalseOn(medal);
+        int id = (int)((TapGestureRecognizer)((Image)sender).GestureRecognizers[0]).CommandParameter;
+        _viewModel.SettaSalseOn(id);
     }
     private void OnSalseTapped(object sender, TappedEventArgs e)
     {
