@@ -57,7 +57,7 @@ namespace TalleRex.Models
             get => _isGF;  // Restituisce il valore di _isGF
             set
             {
-                _isGF = value; ;  // Imposta il valore di _isGF
+                _isGF = value;  // Imposta il valore di _isGF
                 OnPropertyChanged("IsGf"); // Notifica che la proprietà è cambiata
             }
         }
@@ -66,7 +66,7 @@ namespace TalleRex.Models
             get => _isMultiX2;  // Restituisce il valore di _isMultiX2
             set
             {
-                _isMultiX2 = value; ;  // Imposta il valore di _isMultiX2
+                _isMultiX2 = value;  // Imposta il valore di _isMultiX2
                 OnPropertyChanged("IsMultiX2"); // Notifica che la proprietà è cambiata
             }
         }

@@ -483,7 +483,6 @@ public class CompostoViewModel : BaseViewModel
                     _listaContorni.All(x => { x.prezzo = x._menuElem.prezzo; return true; });
                     _listaContorni.Where(x => x.isSelected).ElementAt(0).prezzo = 0;
                     _listaContorni.Where(x => x.isSelected).ElementAt(1).prezzo = 0;
-                    _listaContorni.Where(x => x.isSelected).ElementAt(2).prezzo = _listaContorni.Where(x => x.isSelected).ElementAt(2).prezzo;
                 }
             }
 

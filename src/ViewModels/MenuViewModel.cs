@@ -84,7 +84,7 @@ namespace TalleRex.ViewModels
 
             listaMenu.Add(salse);
             AltezzaHeader = (int)Math.Truncate(Globali.HEIGHT_DISPLAY * 0.20);
-            LarghezzaHeader = (int)Globali.WIDTH_DISPLAY;
+            LarghezzaHeader = Globali.WIDTH_DISPLAY;
         }
 
         public int AltezzaHeader

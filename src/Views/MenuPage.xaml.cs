@@ -22,7 +22,7 @@ namespace TalleRex.Views
         private void onMenuClick(object sender, EventArgs e)
         {
             MainMenuItem item = (MainMenuItem)((Image)sender).BindingContext;
-            ((MenuViewModel)BindingContext).OnMenuItemSelected(item);
+            _menuViewModel.OnMenuItemSelected(item);
         }
     }
 }

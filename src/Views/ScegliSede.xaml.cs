@@ -100,11 +100,6 @@ public partial class ScegliSede : ContentPage
             
 
 
-        foreach (var f in Globali.oggettoMenu.listaCarne)
-        {
-            f.prezzoMenu = f.prezzoMenu;
-        }
-
         foreach (var f in Globali.oggettoMenu.listaAggiunta)
         {
             f.prezzoMenu = f.prezzo;
