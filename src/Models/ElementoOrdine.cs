@@ -216,7 +216,7 @@ namespace TalleRex.Models
             Prezzo = ce.Prezzo;
             Tipo = tipoItem.COMPOSTO;
             Descrizione = "Panino: ";
-            ElementoOrdine tmp = new ElementoOrdine(ce);
+            ElementoOrdine tmp = new ElementoOrdine();
             tmp.guid = this.guid;
             tmp.Tipo = tipoItem.CARNE;
             tmp.Quantita = 1;

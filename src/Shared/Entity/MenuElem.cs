@@ -37,6 +37,7 @@ public class MenuElem
             prezzoMenu = this.prezzoMenu,
             testoNota = this.testoNota,
             nomeApp = this.nomeApp,
+            aggiuntaPrezzo = this.aggiuntaPrezzo,
             isGF = this.isGF,
             alBanco = this.alBanco,
             isOpzPat = this.isOpzPat,
